@@ -134,21 +134,30 @@ namespace Update.Tests
             throw new TimeoutException("no window named " + pattern);
         }
 
-        public static void Key(string window, string keys) => Run("xdotool", "key --window " + window + " " + keys);
-
-        /// <summary>Waits up to 10 s for the colour (#RRGGBB) at a point of a window and returns the last one seen.</summary>
-        public static string ColorAt(string window, int x, int y, string expected)
+        /// <summary>import's list of the colours (#RRGGBB) of the pixels in a rectangle of a window.</summary>
+        public static string Colors(string window, int x, int y, int width, int height)
         {
             string[] geometry = Run("xdotool", "getwindowgeometry --shell " + window).Split('\n');
             int left = int.Parse(geometry.First(l => l.StartsWith("X=")).Substring(2)) + x;
             int top = int.Parse(geometry.First(l => l.StartsWith("Y=")).Substring(2)) + y;
+            return Run("import", "-window root -depth 8 -crop " + width + "x" + height + "+" + left + "+" + top + " txt:-");
+        }
+
+        /// <summary>Waits up to 10 s for the colour at a point of a window and returns the last one seen.</summary>
+        public static string ColorAt(string window, int x, int y, string expected)
+        {
             string seen = "";
             for (DateTime until = DateTime.Now.AddSeconds(10); seen != expected && DateTime.Now < until; Thread.Sleep(200))
-                seen = Regex.Match(Run("import", "-window root -depth 8 -crop 1x1+" + left + "+" + top + " txt:-"), "#[0-9A-F]{6}\\b").Value;
+                seen = Regex.Match(Colors(window, x, y, 1, 1), "#[0-9A-F]{6}\\b").Value;
             return seen;
         }
 
-        /// <summary>Waits for a message box with this caption and answers it with the keys.</summary>
-        public static void Answer(string caption, string keys) => Key(Window("^" + caption + "$"), keys);
+        /// <summary>Waits for a message box with this caption and, once it has the focus, answers it with the keys.</summary>
+        public static void Answer(string caption, string keys)
+        {
+            string box = Window("^" + caption + "$");
+            Thread.Sleep(300);
+            Run("xdotool", "key --window " + box + " " + keys);
+        }
     }
 }

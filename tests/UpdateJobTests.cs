@@ -37,9 +37,11 @@ namespace Update.Tests
                 install.Write("Languages/Same.ini", "[Setting]", "Version=1.0");
                 install.Start(server);
 
-                string box = Screen.Window("^" + Caption + "$", 60);
+                string form = Screen.Window("^" + MainForm.go + " Update$");
+                Screen.Window("^" + Caption + "$", 60);
                 Assert.Equal(2, Screen.Windows("^1\\.0\\.0\\.0$").Length);
-                Screen.Key(box, "Return");
+                Assert.Contains("#008000", Screen.Colors(form, 25, 180, 300, 16));
+                Screen.Answer(Caption, "Return");
                 Assert.True(install.Exited());
 
                 Assert.NotEqual(0, server.Count("GET http://primary.example/update/last"));
@@ -136,9 +138,9 @@ namespace Update.Tests
                 File.Delete(Path.Combine(server.Root, "files", "Go.exe"));
                 install.Start(server, "Go");
 
-                string box = Screen.Window("^" + Caption + "$", 60);
+                Screen.Window("^" + Caption + "$", 60);
                 Assert.Empty(Screen.Windows("^Update found$"));
-                Screen.Key(box, "Return");
+                Screen.Answer(Caption, "Return");
 
                 Assert.True(install.Exited());
                 Assert.Equal(1, server.Count("GET /files/Go.exe"));

@@ -1,5 +1,6 @@
 // Stand-in for the MetroFramework UI library (not the library itself): each control is the Windows
 // Forms control it is named after, with the extra members the updater sets.
+using System;
 using System.Windows.Forms;
 
 namespace MetroFramework.Controls
@@ -35,6 +36,13 @@ namespace MetroFramework.Controls
         public string PromptText { get; set; }
         public bool UseSelectable { get; set; }
         public bool UseStyleColors { get; set; }
+
+        /// <summary>The lines shown, a null entry as an empty line.</summary>
+        public new string[] Lines
+        {
+            get { return base.Lines; }
+            set { Text = string.Join(Environment.NewLine, value); }
+        }
     }
 
     public class MetroCheckBox : CheckBox { }
