@@ -483,7 +483,7 @@ namespace MetroFramework.Demo {
 							} while (!DL_Comp);
 							try { bytes_total = Convert.ToInt64(webClient.ResponseHeaders["Content-Length"]); }
 							catch { bytes_total = 0; }
-							long bytes_Real_total = new System.IO.FileInfo(Application.StartupPath + "\\O_Pluss.tmp").Length;
+							long bytes_Real_total = File.Exists(Application.StartupPath + "\\O_Pluss.tmp") ? new System.IO.FileInfo(Application.StartupPath + "\\O_Pluss.tmp").Length : 0;
 							if (bytes_Real_total == 0 || bytes_total != bytes_Real_total)
 							{
 								MessageBox.Show(DL_Fail_MSG, Update_Ttile_MSG, MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1, MessageBoxOptions.ServiceNotification);
@@ -537,7 +537,7 @@ namespace MetroFramework.Demo {
 						//check download file
 						try { bytes_total = Convert.ToInt64(webClient.ResponseHeaders["Content-Length"]); }
 						catch { bytes_total = 0; }
-						long bytes_Real_total2 = new System.IO.FileInfo(Application.StartupPath + "\\Go.tmp").Length;
+						long bytes_Real_total2 = File.Exists(Application.StartupPath + "\\Go.tmp") ? new System.IO.FileInfo(Application.StartupPath + "\\Go.tmp").Length : 0;
 						if (bytes_Real_total2 == 0 || bytes_total != bytes_Real_total2)
 						{
 							MessageBox.Show(DL_Fail_MSG, Update_Ttile_MSG, MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1, MessageBoxOptions.ServiceNotification);
@@ -829,7 +829,7 @@ namespace MetroFramework.Demo {
 						} while (!DL_Comp);
 						try { bytes_total = Convert.ToInt64(webClient.ResponseHeaders["Content-Length"]); }
 						catch { bytes_total = 0; }
-						long bytes_Real_total = new System.IO.FileInfo(Application.StartupPath + "\\lng.tmp").Length;
+						long bytes_Real_total = File.Exists(Application.StartupPath + "\\lng.tmp") ? new System.IO.FileInfo(Application.StartupPath + "\\lng.tmp").Length : 0;
 						if (bytes_Real_total == 0 || bytes_total != bytes_Real_total)
 						{
 							MessageBox.Show(DL_Miss_MSG, Update_Ttile_MSG, MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1, MessageBoxOptions.ServiceNotification);
@@ -916,7 +916,7 @@ namespace MetroFramework.Demo {
 					} while (!DL_Comp);
 					try { bytes_total = Convert.ToInt64(webClient.ResponseHeaders["Content-Length"]); }
 					catch { bytes_total = 0; }
-					long bytes_Real_total = new System.IO.FileInfo(Application.StartupPath + "\\lng.tmp").Length;
+					long bytes_Real_total = File.Exists(Application.StartupPath + "\\lng.tmp") ? new System.IO.FileInfo(Application.StartupPath + "\\lng.tmp").Length : 0;
 					if (bytes_Real_total == 0 || bytes_total != bytes_Real_total)
 					{
 						MessageBox.Show(DL_Fail_MSG, Update_Ttile_MSG, MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1, MessageBoxOptions.ServiceNotification);

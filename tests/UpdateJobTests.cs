@@ -128,14 +128,20 @@ namespace Update.Tests
             }
         }
 
-        [Fact]
-        public void StartedWithGoAFailedDownloadTurnsToTheManualDownloadAndKeepsGo()
+        /// <summary>Go.exe missing on the server, or a Go.tmp that can't be written (a folder of that name).</summary>
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void StartedWithGoAFailedDownloadTurnsToTheManualDownloadAndKeepsGo(bool unwritableTemp)
         {
             using (var server = new UpdateServer())
             using (var install = new Install())
             {
                 Offer(server, "primary.example", "2.0.0.0", "0.5.0.0");
-                File.Delete(Path.Combine(server.Root, "files", "Go.exe"));
+                if (unwritableTemp)
+                    Directory.CreateDirectory(install.PathOf("Go.tmp"));
+                else
+                    File.Delete(Path.Combine(server.Root, "files", "Go.exe"));
                 install.Start(server, "Go");
 
                 Screen.Window("^" + Caption + "$", 60);
@@ -143,7 +149,7 @@ namespace Update.Tests
                 Screen.Answer(Caption, "Return");
 
                 Assert.True(install.Exited());
-                Assert.Equal(1, server.Count("GET /files/Go.exe"));
+                Assert.Equal(unwritableTemp ? 0 : 1, server.Count("GET /files/Go.exe"));
                 Assert.Equal("1.0.0.0", VersionOf(install.PathOf("Go.exe")));
             }
         }
