@@ -416,6 +416,7 @@ namespace MetroFramework.Demo {
 						DLProgressBar.Value = 0;
 						//update GetLang
 						GetLang();
+						if (Go_Exit) return;
 
 						//Connect to DL 
 
@@ -730,6 +731,7 @@ namespace MetroFramework.Demo {
                 else
                 {
                     GetLang();
+                    if (Go_Exit) return;
                     MessageBox.Show(Last_MSG, Update_Ttile_MSG, MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1, MessageBoxOptions.ServiceNotification);                    
                     Application.Exit();
                 }
@@ -774,7 +776,9 @@ namespace MetroFramework.Demo {
 			foreach (String LLk in updateLang)
 			{
 				String Lname = LLk.Split('|')[0];
-				Version Lversion = new Version(LLk.Split('|')[1]);
+				Version Lversion = new Version();
+				try { Lversion = new Version(LLk.Split('|')[1]); }
+				catch { continue; }
 				String Ldownload = LLk.Split('|')[2];
 				int tmp = List_Langs.FindIndex(item => item.Name == Lname);
                 DL_Comp = false;
