@@ -43,6 +43,7 @@ namespace MetroFramework.Demo
                 else
                 {
                     returnresult.status = 1;
+                    response.Close();
                 }
             }
             catch (WebException ex)
@@ -50,12 +51,17 @@ namespace MetroFramework.Demo
                 if (ex.Status == WebExceptionStatus.ProtocolError)
                 {
                     var response = ex.Response as HttpWebResponse;
-                    // A 404 counts as an update being available; other protocol errors fall
-                    // through and leave status at its default of 0 with no message.
+                    // A 404 counts as an update being available; other protocol errors leave
+                    // status at its default of 0 with the error's message.
                     if (response != null && response.StatusCode == HttpStatusCode.NotFound)
                     {
                         returnresult.status = 1;
                     }
+                    else
+                    {
+                        returnresult.message = ex.Message.ToString();
+                    }
+                    if (response != null) response.Close();
                 }
                 else
                 {
@@ -80,6 +86,7 @@ namespace MetroFramework.Demo
         {
             UpdateResult returnresult = new UpdateResult();
             returnresult.updatelinks = new List<string>();
+            HttpWebResponse response = null;
 
             try
             {
@@ -107,7 +114,7 @@ namespace MetroFramework.Demo
                 request.Headers["Accept-Encoding"] = "gzip, deflate";
 
 
-                HttpWebResponse response = (HttpWebResponse)request.GetResponse();
+                response = (HttpWebResponse)request.GetResponse();
                 Stream stream;
                 stream = response.GetResponseStream();
                 // The body is wrapped in a decompressing stream only when the server says it used
@@ -143,6 +150,8 @@ namespace MetroFramework.Demo
             }
             catch (Exception ex)
             {
+                if (response != null) response.Close();
+                if (ex is WebException && ((WebException)ex).Response != null) ((WebException)ex).Response.Close();
 
                 if (Retry > 0)
                 {
