@@ -20,12 +20,12 @@ namespace MetroFramework.Demo {
 
         INI ini = new INI();
         public static string pathcfg = Application.StartupPath +   "\\Owner.cfg";
-        string Check1 = "http://primary.example/update/last";
-        string Check2 = "http://mirror.example/update/last";
-        string Check3 = "http://primary.example/update/last_lang";
-        string Check4 = "http://mirror.example/update/last_lang";
-        string Check5 = "http://primary.example/update/changeLog";
-        string Check6 = "http://mirror.example/update/changeLog";
+        string UpdateList_URL = "http://primary.example/update/last";
+        string UpdateList_Mirror_URL = "http://mirror.example/update/last";
+        string LangList_URL = "http://primary.example/update/last_lang";
+        string LangList_Mirror_URL = "http://mirror.example/update/last_lang";
+        string ChangeLog_URL = "http://primary.example/update/changeLog";
+        string ChangeLog_Mirror_URL = "http://mirror.example/update/changeLog";
         public static  string go = "Garena Owner";
 
         public bool Update_checked;
@@ -38,7 +38,7 @@ namespace MetroFramework.Demo {
         public static bool Go_Exit;
 
         Timer Back_Work = new Timer();
-        bool CheckAaA;
+        bool UpdateList_Fetched;
         public bool OplusDL;
         public bool ORoomDL;
         public bool GoDL;
@@ -232,12 +232,12 @@ namespace MetroFramework.Demo {
 
         protected void Make_Back_Check_Update(object sender, DoWorkEventArgs e)
         {
-            if (!CheckAaA)
+            if (!UpdateList_Fetched)
             {
-                UpdateResult result1 = update.UpdateCheck(Check1, 4, false);
-                if (result1.status == 0) { System.Threading.Thread.Sleep(1000); result1 = update.UpdateCheck(Check2, 4, false); }
-                updatelinks = result1.updatelinks;
-                switch (result1.status)
+                UpdateResult listResult = update.UpdateCheck(UpdateList_URL, 4, false);
+                if (listResult.status == 0) { System.Threading.Thread.Sleep(1000); listResult = update.UpdateCheck(UpdateList_Mirror_URL, 4, false); }
+                updatelinks = listResult.updatelinks;
+                switch (listResult.status)
                 {
                     case -1:
                         if (MessageBox.Show(Update_Problem_MSG, Update_Ttile_MSG, MessageBoxButtons.RetryCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1, MessageBoxOptions.ServiceNotification) == DialogResult.Retry)
@@ -254,14 +254,14 @@ namespace MetroFramework.Demo {
                         return;
                     default:
                         //we have update list
-                        CheckAaA = true;
+                        UpdateList_Fetched = true;
                         break;
                 }
             }
-            UpdateResult result3 = update.UpdateCheck(Check3, 4, false);
-            if (result3.status == 0) { System.Threading.Thread.Sleep(1000); result3 = update.UpdateCheck(Check4, 4, false); }
-            updateLang = result3.updatelinks;
-            switch (result3.status)
+            UpdateResult langResult = update.UpdateCheck(LangList_URL, 4, false);
+            if (langResult.status == 0) { System.Threading.Thread.Sleep(1000); langResult = update.UpdateCheck(LangList_Mirror_URL, 4, false); }
+            updateLang = langResult.updatelinks;
+            switch (langResult.status)
             {
                 case -1:
                     if (MessageBox.Show(Update_Problem_MSG, Update_Ttile_MSG, MessageBoxButtons.RetryCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1, MessageBoxOptions.ServiceNotification) == DialogResult.Retry)
@@ -279,9 +279,9 @@ namespace MetroFramework.Demo {
                 default:
                     //we have update list
 
-                    UpdateResult result5 = update.UpdateCheck(Check5, 1, false);
-                    if (result5.status == 0) { System.Threading.Thread.Sleep(1000); result5 = update.UpdateCheck(Check6, 1, false); }
-                    updateLog = result5.updatelinks;
+                    UpdateResult logResult = update.UpdateCheck(ChangeLog_URL, 1, false);
+                    if (logResult.status == 0) { System.Threading.Thread.Sleep(1000); logResult = update.UpdateCheck(ChangeLog_Mirror_URL, 1, false); }
+                    updateLog = logResult.updatelinks;
 
 
                     Update_checked = true;
@@ -291,10 +291,10 @@ namespace MetroFramework.Demo {
         
         protected void Make_Back_Check_Lang(object sender, DoWorkEventArgs e)
         {
-            UpdateResult result3 = update.UpdateCheck(Check3, 4, false);
-            if (result3.status == 0) { System.Threading.Thread.Sleep(1000); result3 = update.UpdateCheck(Check4, 4, false); }
-            updateLang = result3.updatelinks;
-            switch (result3.status)
+            UpdateResult langResult = update.UpdateCheck(LangList_URL, 4, false);
+            if (langResult.status == 0) { System.Threading.Thread.Sleep(1000); langResult = update.UpdateCheck(LangList_Mirror_URL, 4, false); }
+            updateLang = langResult.updatelinks;
+            switch (langResult.status)
             {
                 case -1:
                     if (MessageBox.Show("update Link problem !!", go, MessageBoxButtons.RetryCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1, MessageBoxOptions.ServiceNotification) == DialogResult.Retry)
@@ -372,17 +372,17 @@ namespace MetroFramework.Demo {
                 {
                     Last_Ver = new Version("0.2.5");
                 }
-                Version Last_Ver_I = new Version();
+                Version Min_Ver = new Version();
                 try
                 {
-                    Last_Ver_I = new Version(updatelinks[1]);
+                    Min_Ver = new Version(updatelinks[1]);
                 }
                 catch
                 {
-                    Last_Ver_I = new Version("0.2.5");
+                    Min_Ver = new Version("0.2.5");
                 }
 
-                if (Local_Ver.CompareTo(Last_Ver_I) < 0)
+                if (Local_Ver.CompareTo(Min_Ver) < 0)
                 {
                     MessageBox.Show(OLD_MSG, Update_Ttile_MSG, MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1, MessageBoxOptions.ServiceNotification);
                     try { Process.Start(updatelinks[2]); }
