@@ -118,7 +118,7 @@ namespace MetroFramework.Demo {
             Back_Work.Tick += (s, e) => { Back_Work.Stop(); };
 
             InitializeComponent();
-            Make_Translate2();
+            Make_Translate();
 
             if (!System.IO.File.Exists(path_DLL + "\\O_Pluss.dll") ||
                 !System.IO.File.Exists(Application.StartupPath + "\\Go.exe") ||
@@ -773,13 +773,13 @@ namespace MetroFramework.Demo {
 				}
 			}
 			//find lagn in server
-			foreach (String LLk in updateLang)
+			foreach (String LangLine in updateLang)
 			{
-				String Lname = LLk.Split('|')[0];
+				String Lname = LangLine.Split('|')[0];
 				Version Lversion = new Version();
-				try { Lversion = new Version(LLk.Split('|')[1]); }
+				try { Lversion = new Version(LangLine.Split('|')[1]); }
 				catch { continue; }
-				String Ldownload = LLk.Split('|')[2];
+				String Ldownload = LangLine.Split('|')[2];
 				int tmp = List_Langs.FindIndex(item => item.Name == Lname);
                 DL_Comp = false;
 				if (tmp > -1)
@@ -980,55 +980,55 @@ namespace MetroFramework.Demo {
         {
             if (File.Exists(Langs_File))
             {
-                foreach (MetroFramework.Controls.MetroCheckBox metroCheckBox1 in toTranslate.MetroCheckBox)
+                foreach (MetroFramework.Controls.MetroCheckBox checkBox in toTranslate.MetroCheckBox)
                 {
-                    if (!string.IsNullOrEmpty(buff3 = ini2.IniReadValue(Section, metroCheckBox1.Name, Langs_File)))
+                    if (!string.IsNullOrEmpty(buff3 = ini2.IniReadValue(Section, checkBox.Name, Langs_File)))
                     {
-                        metroCheckBox1.Text = buff3;
+                        checkBox.Text = buff3;
                     }
                 }
-                foreach (MetroFramework.Controls.MetroRadioButton metroCheckBox1 in toTranslate.MetroRadioButton)
+                foreach (MetroFramework.Controls.MetroRadioButton radioButton in toTranslate.MetroRadioButton)
                 {
-                    if (!string.IsNullOrEmpty(buff3 = ini2.IniReadValue(Section, metroCheckBox1.Name, Langs_File)))
+                    if (!string.IsNullOrEmpty(buff3 = ini2.IniReadValue(Section, radioButton.Name, Langs_File)))
                     {
-                        metroCheckBox1.Text = buff3;
+                        radioButton.Text = buff3;
                     }
                 }
-                foreach (MetroFramework.Controls.MetroButton metroCheckBox1 in toTranslate.MetroButton)
+                foreach (MetroFramework.Controls.MetroButton button in toTranslate.MetroButton)
                 {
-                    if (!string.IsNullOrEmpty(buff3 = ini2.IniReadValue(Section, metroCheckBox1.Name, Langs_File)))
+                    if (!string.IsNullOrEmpty(buff3 = ini2.IniReadValue(Section, button.Name, Langs_File)))
                     {
-                        metroCheckBox1.Text = buff3;
-                    }
-                }
-
-                foreach (MetroFramework.Controls.MetroLabel metroCheckBox1 in toTranslate.MetroLabel)
-                {
-                    if (!string.IsNullOrEmpty(buff3 = ini2.IniReadValue(Section, metroCheckBox1.Name, Langs_File)))
-                    {
-                        metroCheckBox1.Text = buff3;
-                    }
-                }
-                foreach (MetroFramework.Controls.MetroTextBox metroCheckBox1 in toTranslate.MetroTextBox)
-                {
-                    if (!string.IsNullOrEmpty(buff3 = ini2.IniReadValue(Section, metroCheckBox1.Name, Langs_File)))
-                    {
-                        metroCheckBox1.PromptText = buff3;
+                        button.Text = buff3;
                     }
                 }
 
-                foreach (MetroFramework.Controls.MetroComboBox metroCheckBox1 in toTranslate.MetroComboBox)
+                foreach (MetroFramework.Controls.MetroLabel label in toTranslate.MetroLabel)
                 {
-                    if (!string.IsNullOrEmpty(buff3 = ini2.IniReadValue(Section, metroCheckBox1.Name, Langs_File)))
+                    if (!string.IsNullOrEmpty(buff3 = ini2.IniReadValue(Section, label.Name, Langs_File)))
                     {
-                        metroCheckBox1.PromptText = buff3;
+                        label.Text = buff3;
                     }
                 }
-                foreach (System.Windows.Forms.Button metroCheckBox1 in toTranslate.Button)
+                foreach (MetroFramework.Controls.MetroTextBox textBox in toTranslate.MetroTextBox)
                 {
-                    if (!String.IsNullOrEmpty(buff3 = ini2.IniReadValue(Section, metroCheckBox1.Name, Langs_File)))
+                    if (!string.IsNullOrEmpty(buff3 = ini2.IniReadValue(Section, textBox.Name, Langs_File)))
                     {
-                        metroCheckBox1.Text = buff3;
+                        textBox.PromptText = buff3;
+                    }
+                }
+
+                foreach (MetroFramework.Controls.MetroComboBox comboBox in toTranslate.MetroComboBox)
+                {
+                    if (!string.IsNullOrEmpty(buff3 = ini2.IniReadValue(Section, comboBox.Name, Langs_File)))
+                    {
+                        comboBox.PromptText = buff3;
+                    }
+                }
+                foreach (System.Windows.Forms.Button button in toTranslate.Button)
+                {
+                    if (!String.IsNullOrEmpty(buff3 = ini2.IniReadValue(Section, button.Name, Langs_File)))
+                    {
+                        button.Text = buff3;
                     }
                 }
             }
@@ -1046,7 +1046,7 @@ namespace MetroFramework.Demo {
             public List<System.Windows.Forms.Button> Button;
             public List<System.Windows.Forms.Label> Label;
         }
-        private void Make_Translate2()
+        private void Make_Translate()
         {
             if (File.Exists(Langs_File))
             {
