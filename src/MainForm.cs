@@ -403,9 +403,8 @@ namespace MetroFramework.Demo {
                     return;
                 }
                 
-                int i = Local_Ver.CompareTo(Last_Ver);
                 //local < last then update
-                if (i < 0)
+                if (Local_Ver.CompareTo(Last_Ver) < 0)
                 {
                     String[] Com_LN = Environment.GetCommandLineArgs();
                     if ( (Com_LN.Length > 1 && Com_LN[1] == "Go") || ( MessageBox.Show(New_Version_MSG + " (" + Ver_last_Label.Text + ")", Update_Find_MSG, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1, MessageBoxOptions.ServiceNotification) == DialogResult.Yes))
@@ -424,14 +423,13 @@ namespace MetroFramework.Demo {
 						//dl file O_Pluss.dll
 
 						Version Local_Ver_OP = new Version();
-						try { Local_Ver_OP = new Version(FileVersionInfo.GetVersionInfo(path_DLL + "\\O_Pluss.dll").FileVersion.ToString()); }
+						try { Local_Ver_OP = new Version(FileVersionInfo.GetVersionInfo(path_DLL + "\\O_Pluss.dll").FileVersion); }
 						catch { Local_Ver_OP = new Version("0.0.0"); }
 						Version Last_Ver_OP = new Version();
 						try { Last_Ver_OP = new Version(updatelinks[4]); }
 						catch { Last_Ver_OP = new Version("1.0.0"); }
 
-						int OpCompreld = Local_Ver_OP.CompareTo(Last_Ver_OP);
-						if (OpCompreld < 0)
+						if (Local_Ver_OP.CompareTo(Last_Ver_OP) < 0)
 						{
 							OplusDL = true;
 							DL_Comp = false;
@@ -755,7 +753,7 @@ namespace MetroFramework.Demo {
 					{
 						if (!string.IsNullOrEmpty(buff = ini.IniReadValue("Setting", "Version", f.FullName)))
 						{
-							Languages tmp = new Languages(); ;
+							Languages tmp = new Languages();
 							tmp.Name = f.Name.Split('.')[0];
 							tmp.File = f.FullName;
 							Version locVer = new Version();

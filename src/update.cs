@@ -59,7 +59,7 @@ namespace MetroFramework.Demo
                     }
                     else
                     {
-                        returnresult.message = ex.Message.ToString();
+                        returnresult.message = ex.Message;
                     }
                     if (response != null) response.Close();
                 }
@@ -75,7 +75,7 @@ namespace MetroFramework.Demo
                     else
                     {
                         returnresult.status = 0;
-                        returnresult.message = ex.Message.ToString();
+                        returnresult.message = ex.Message;
                     }
                 }
             }
@@ -115,8 +115,7 @@ namespace MetroFramework.Demo
 
 
                 response = (HttpWebResponse)request.GetResponse();
-                Stream stream;
-                stream = response.GetResponseStream();
+                Stream stream = response.GetResponseStream();
                 // The body is wrapped in a decompressing stream only when the server says it used
                 // gzip or deflate; otherwise it is read as sent.
                 if (response.ContentEncoding.ToLower().Contains("gzip"))
@@ -128,11 +127,9 @@ namespace MetroFramework.Demo
                 StreamReader sr = new StreamReader(stream, Encoding.Default);
 
                 string line;
-                int count =0;
                 while ((line = sr.ReadLine()) != null)
                 {
                     returnresult.updatelinks.Add(line);
-                    count++;
                 }
 
                 response.Close();
@@ -151,7 +148,7 @@ namespace MetroFramework.Demo
             catch (Exception ex)
             {
                 if (response != null) response.Close();
-                if (ex is WebException && ((WebException)ex).Response != null) ((WebException)ex).Response.Close();
+                (ex as WebException)?.Response?.Close();
 
                 if (Retry > 0)
                 {
@@ -163,7 +160,7 @@ namespace MetroFramework.Demo
                 else
                 {
                     returnresult.status = 0;
-                    returnresult.message = ex.Message.ToString();
+                    returnresult.message = ex.Message;
                 }
             }
             return returnresult;
