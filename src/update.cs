@@ -13,7 +13,7 @@ namespace MetroFramework.Demo
     class update
     {
 
-        public static UpdateResult UpdateCheck2(string updateUrl, string updateHeader, bool Redo = false)
+        public static UpdateResult UpdateCheckHeader(string updateUrl, string updateHeader, bool Redo = false)
         {
             UpdateResult returnresult = new UpdateResult();
             try
@@ -70,7 +70,7 @@ namespace MetroFramework.Demo
                     {
                         // Non-protocol failures get exactly one more try, this time through the
                         // default proxy.
-                        returnresult = UpdateCheck2(updateUrl, updateHeader, true);
+                        returnresult = UpdateCheckHeader(updateUrl, updateHeader, true);
                     }
                     else
                     {
