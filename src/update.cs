@@ -38,13 +38,12 @@ namespace MetroFramework.Demo
                 if (String.Compare(latestRevision, updateHeader) == 0)
                 {
                     returnresult.status = -1;
-                    response.Close();
                 }
                 else
                 {
                     returnresult.status = 1;
-                    response.Close();
                 }
+                response.Close();
             }
             catch (WebException ex)
             {
