@@ -164,6 +164,8 @@ namespace Update.Tests
                 {
                     install.Start();
                     Screen.Window("^" + MainForm.go + " Update$");
+                    // wmctrl closes only what the window manager lists, so wait until openbox manages the window.
+                    for (DateTime until = DateTime.Now.AddSeconds(30); !Screen.Run("wmctrl", "-l").Contains(MainForm.go + " Update") && DateTime.Now < until; Thread.Sleep(200)) { }
                     Screen.Run("wmctrl", "-c \"" + MainForm.go + " Update\"");
 
                     Assert.True(install.Exited(10));
